@@ -8,7 +8,6 @@ using UnityEngine;
 public static class Host
 {
 	static MonoBehaviour script;
-	static bool started;
 	static int frames;
 
 	static Texture2D Art(string name) => new Texture2D { name = name };
@@ -44,21 +43,18 @@ public static class Host
 	// One frame: the level asked for last frame is built, then Start, Update, the coroutines that are due and OnGUI.
 	static void Frame(Vector3? touch = null, float shake = 0, bool back = false)
 	{
-		if (Application.level != null)
-		{
-			script = Build(Application.level);
-			Application.level = null;
-			started = false;
-			MonoBehaviour.routines.Clear();
-		}
 		Time.time = frames++ / 60f;
 		Input.touch = touch;
 		Input.acceleration = new Vector3(shake, 0, -1);
 		Input.escape = back;
 		GUI.drawn.Clear();
-		if (!started)
+		if (Application.level != null)
+		{
+			script = Build(Application.level);
+			Application.level = null;
+			MonoBehaviour.routines.Clear();
 			Call("Start");
-		started = true;
+		}
 		Call("Update");
 		MonoBehaviour.RunDue();
 		Call("OnGUI");
@@ -80,7 +76,6 @@ public static class Host
 				case "back": Frame(back: true); break;
 				case "wait": for (var n = Math.Round(Number(1) * 60); n-- > 0;) Frame(); break;
 				case "look": Console.WriteLine(string.Join(", ", GUI.drawn) + (script is BollScript ball ? " on " + ball.background.renderer.material.color : "")); break;
-				default: Console.WriteLine("Commands: touch X Y, shake, back, wait S, look"); break;
 			}
 		}
 	}
