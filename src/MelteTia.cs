@@ -110,7 +110,10 @@ public class BollScript : MonoBehaviour
 		this.shakeDetectionThreshold *= this.shakeDetectionThreshold;
 		this.lowPassValue = Input.acceleration;
 		this.setLang = PlayerPrefs.GetInt("lang");
-		this.LangScaneng();
+		if (!PlayerPrefs.HasKey("lang"))
+		{
+			this.LangScaneng();
+		}
 		this.voiceButtonTextureRender = this.voiceButtonTexture[1];
 	}
 	

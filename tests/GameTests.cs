@@ -90,11 +90,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void LanguageAtStartFollowsTheSystem()
+	public void LanguageAtStartIsTheSavedChoiceElseTheSystem()
 	{
 		CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
 		Assert.StartsWith("ball, RUS text 0", Run("1scen", "look"));
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Assert.StartsWith("ball, ENG text 0", Run("1scen", "look"));
+		PlayerPrefs.SetInt("lang", 1);
+		Assert.StartsWith("ball, RUS text 0", Run("1scen", "look"));
 	}
 }
