@@ -39,9 +39,8 @@ public class BollScript : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		var k = true;
 		GUI.Box(new Rect(0, 0, Screen.width, 70), string.Empty);
-		if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 250, 500, 500), ballTexutre, GUIStyle.none) && this.tap != k)
+		if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 250, 500, 500), ballTexutre, GUIStyle.none) && !this.tap)
 		{
 			StartCoroutine(this.TapIt());
 		}
@@ -68,7 +67,7 @@ public class BollScript : MonoBehaviour
 		if (GUI.Button(new Rect(Screen.width - 130, 10, 130, 130), this.voiceButtonTextureRender, GUIStyle.none))
 		{
 			AudioSource.PlayClipAtPoint(this.soundToTap, this.gameObject.transform.position);
-			if (this.voiceOn == k)
+			if (this.voiceOn)
 			{
 				this.voiceOn = false;
 				this.voiceButtonTextureRender = this.voiceButtonTexture[0];
@@ -178,8 +177,7 @@ public class BollScript : MonoBehaviour
 	
 	public virtual void VoicePlay()
 	{
-		var k = true;
-		if (this.voiceOn == k)
+		if (this.voiceOn)
 		{
 			if (this.setLang == 2)
 			{
@@ -208,8 +206,7 @@ public class MultiLang : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		var k = true;
-		if (PlayerPrefs.HasKey("lang") == k && PlayerPrefs.GetInt("Back") != 1)
+		if (PlayerPrefs.HasKey("lang") && PlayerPrefs.GetInt("Back") != 1)
 		{
 			Application.LoadLevel("1scen");
 		}
