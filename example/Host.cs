@@ -20,7 +20,7 @@ public static class Host
 		"multilang" => new MultiLang { langTexture = new[] { Art("RUS"), Art("ENG") } },
 		"1scen" => new BollScript
 		{
-			ballTexutre = Art("ball"),
+			ballTexture = Art("ball"),
 			textTextureENG = TwentyOne(Art, "ENG text "),
 			textTextureRUS = TwentyOne(Art, "RUS text "),
 			langTexture = Art("lang"),

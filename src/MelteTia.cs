@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class BollScript : MonoBehaviour
 {
-	public Texture2D ballTexutre;
+	public Texture2D ballTexture;
 	public Texture2D[] textTextureENG;
 	public Texture2D[] textTextureRUS;
 	public Texture2D langTexture;
@@ -40,7 +40,7 @@ public class BollScript : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.Box(new Rect(0, 0, Screen.width, 70), string.Empty);
-		if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 250, 500, 500), ballTexutre, GUIStyle.none) && !this.tap)
+		if (GUI.Button(new Rect(Screen.width / 2 - 250, Screen.height / 2 - 250, 500, 500), ballTexture, GUIStyle.none) && !this.tap)
 		{
 			StartCoroutine(this.TapIt());
 		}
@@ -93,7 +93,7 @@ public class BollScript : MonoBehaviour
 		this.tap = false;
 	}
 	
-	public virtual System.Collections.IEnumerator ShakeIvent()
+	public virtual System.Collections.IEnumerator ShakeEvent()
 	{
 		this.shake = true;
 		this.setTextNumber = UnityEngine.Random.Range(0, 20);
@@ -123,7 +123,7 @@ public class BollScript : MonoBehaviour
 		this.deltaAcceleration = (this.acceleration - this.lowPassValue);
 		if (!(this.deltaAcceleration.sqrMagnitude < this.shakeDetectionThreshold) && !this.shake)
 		{
-			StartCoroutine(this.ShakeIvent());
+			StartCoroutine(this.ShakeEvent());
 		}
 		this.ColorSet();
 		if (Input.GetKeyDown(KeyCode.Escape))
