@@ -111,7 +111,7 @@ public class BollScript : MonoBehaviour
 		this.setLang = PlayerPrefs.GetInt("lang");
 		if (!PlayerPrefs.HasKey("lang"))
 		{
-			this.LangScaneng();
+			this.SystemLangSet();
 		}
 		this.voiceButtonTextureRender = this.voiceButtonTexture[1];
 	}
@@ -163,7 +163,7 @@ public class BollScript : MonoBehaviour
 		}
 	}
 	
-	public virtual void LangScaneng()
+	public virtual void SystemLangSet()
 	{
 		if (Application.systemLanguage != SystemLanguage.Russian)
 		{
